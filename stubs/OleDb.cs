@@ -11,8 +11,7 @@ namespace System.Data.OleDb
 
         public OleDbConnection(string connectionString)
         {
-            var source = Regex.Match(connectionString, "Data Source=([^;]*)").Groups[1].Value;
-            Connection = new SqliteConnection("Data Source=" + source);
+            Connection = new SqliteConnection(Regex.Match(connectionString, "Data Source=[^;]*").Value);
         }
 
         public void Open() => Connection.Open();
